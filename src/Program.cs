@@ -37,10 +37,10 @@ namespace IB8SetupAutoExtract
                         if (args[i].Contains("=") && (args[i].StartsWith("-") || args[i].StartsWith("/")))
                         {
                             var splitter = args[i].Split(new char[] { '=' }, 2);
-                            // Rebuilds a spaced -key=value switch as "-key="value"": for
-                            // -dir=C:\My Files this emits "-dir="C:\My Files"" so the key and its
-                            // value reach the installer as one argument.
-                            arguments += $"\"{splitter[0]}=\"{splitter[1]}\"\" ";
+                            // Rebuilds a spaced -key=value switch as -key="value", the form of
+                            // -exePath: for -dir=C:\My Files this emits -dir="C:\My Files" so the
+                            // key and its value reach the installer as one argument.
+                            arguments += $"{splitter[0]}=\"{splitter[1]}\" ";
                         }
                         else
                         {

@@ -3,10 +3,11 @@
 cd "$(dirname "$0")/.." || exit 1
 dotnet build src || exit 1
 tmp=$(mktemp -d)
-got=$(TMPDIR=$tmp mono src/bin/Debug/net48/IB8SetupAutoExtract.exe plain "my arg")
+got=$(TMPDIR=$tmp mono src/bin/Debug/net48/IB8SetupAutoExtract.exe plain "my arg" "-dir=C:\My Files")
 want="-exePath=$(pwd -P)/src/bin/Debug/net48
 plain
-my arg"
+my arg
+-dir=C:\My Files"
 if [ "$got" = "$want" ] && [ -z "$(ls -A "$tmp")" ]; then
     rmdir "$tmp"
     echo "1 passed, 0 failed"
