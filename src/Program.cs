@@ -2,6 +2,7 @@ using System.Diagnostics;
 using System.IO;
 using System.IO.Compression;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using IB8SetupAutoExtract.Properties;
 
 namespace IB8SetupAutoExtract
@@ -12,63 +13,70 @@ namespace IB8SetupAutoExtract
         {
             var runningPath = Path.GetDirectoryName(Assembly.GetEntryAssembly().Location);
             var tempPath = GetTemporaryDirectory();
-            var zipPath = Path.Combine(tempPath, "IB8Setup.zip");
-            var installerPath = Path.Combine(tempPath, "IB8Inst.exe");
-            var zipData = Resources.IB8Setup;
-            // CreateNew throws rather than overwrite, which holds because the folder was just
-            // created empty.
-            var fileStream = new FileStream(zipPath, FileMode.CreateNew);
-            fileStream.Write(zipData, 0, zipData.Length);
-            fileStream.Close();
-            ZipFile.ExtractToDirectory(zipPath, tempPath);
-
-            var fileExists = File.Exists(installerPath);
-            if (fileExists)
+            try
             {
-                // The launcher's own folder always goes first and quoted, because the installer
-                // runs from the temporary folder.
-                string arguments = $"-exePath=\"{runningPath}\" ";
-                for (int i = 0; i < args.Length; i++)
+                var zipPath = Path.Combine(tempPath, "IB8Setup.zip");
+                var installerPath = Path.Combine(tempPath, "IB8Inst.exe");
+                var zipData = Resources.IB8Setup;
+                // CreateNew throws rather than overwrite, which holds because the folder was just
+                // created empty.
+                var fileStream = new FileStream(zipPath, FileMode.CreateNew);
+                fileStream.Write(zipData, 0, zipData.Length);
+                fileStream.Close();
+                ZipFile.ExtractToDirectory(zipPath, tempPath);
+
+                var fileExists = File.Exists(installerPath);
+                if (fileExists)
                 {
-                    // Arguments without a space pass through unquoted; a spaced argument is
-                    // wrapped in quotes so it is not split.
-                    if (args[i].Contains(" "))
+                    // The launcher's own folder always goes first and quoted, because the installer
+                    // runs from the temporary folder.
+                    // Trailing backslashes are doubled before each closing quote so they do not
+                    // escape it.
+                    string arguments = $"-exePath=\"{Regex.Replace(runningPath, @"\\+$", "$0$0")}\" ";
+                    for (int i = 0; i < args.Length; i++)
                     {
-                        if (args[i].Contains("=") && (args[i].StartsWith("-") || args[i].StartsWith("/")))
+                        // Arguments without a space pass through unquoted; a spaced argument is
+                        // wrapped in quotes so it is not split.
+                        if (args[i].Contains(" "))
                         {
-                            var splitter = args[i].Split(new char[] { '=' }, 2);
-                            // Rebuilds a spaced -key=value switch as -key="value", the form of
-                            // -exePath: for -dir=C:\My Files this emits -dir="C:\My Files" so the
-                            // key and its value reach the installer as one argument.
-                            arguments += $"{splitter[0]}=\"{splitter[1]}\" ";
+                            if (args[i].Contains("=") && (args[i].StartsWith("-") || args[i].StartsWith("/")))
+                            {
+                                var splitter = args[i].Split(new char[] { '=' }, 2);
+                                // Rebuilds a spaced -key=value switch as -key="value", the form of
+                                // -exePath: for -dir=C:\My Files this emits -dir="C:\My Files" so the
+                                // key and its value reach the installer as one argument.
+                                arguments += $"{splitter[0]}=\"{Regex.Replace(splitter[1], @"\\+$", "$0$0")}\" ";
+                            }
+                            else
+                            {
+                                arguments += $"\"{Regex.Replace(args[i], @"\\+$", "$0$0")}\" ";
+                            }
                         }
                         else
                         {
-                            arguments += $"\"{args[i]}\" ";
+                            arguments += $"{args[i]} ";
                         }
                     }
-                    else
+                    using (Process process = new Process())
                     {
-                        arguments += $"{args[i]} ";
-                    }
-                }
-                using (Process process = new Process())
-                {
-                    process.StartInfo.UseShellExecute = false;
-                    process.StartInfo.FileName = installerPath;
-                    process.StartInfo.CreateNoWindow = false;
-                    process.StartInfo.Arguments = arguments;
+                        process.StartInfo.UseShellExecute = false;
+                        process.StartInfo.FileName = installerPath;
+                        process.StartInfo.CreateNoWindow = false;
+                        process.StartInfo.Arguments = arguments;
 
-                    if (process.Start())
-                    {
-                        process.WaitForExit();
+                        if (process.Start())
+                        {
+                            process.WaitForExit();
+                        }
                     }
                 }
             }
-
-            // Runs even when the archive holds no installer; it deletes the extracted files and
-            // the copied archive.
-            Directory.Delete(tempPath, true);
+            finally
+            {
+                // Runs even when the archive holds no installer; it deletes the extracted files and
+                // the copied archive.
+                Directory.Delete(tempPath, true);
+            }
         }
 
         private static string GetTemporaryDirectory()
