@@ -30,9 +30,7 @@ namespace IB8SetupAutoExtract
                 {
                     // The launcher's own folder always goes first and quoted, because the installer
                     // runs from the temporary folder.
-                    // Trailing backslashes are doubled before each closing quote so they do not
-                    // escape it.
-                    string arguments = $"-exePath=\"{Regex.Replace(runningPath, @"\\+$", "$0$0")}\" ";
+                    string arguments = $"-exePath=\"{EscapeTrailingBackslashes(runningPath)}\" ";
                     for (int i = 0; i < args.Length; i++)
                     {
                         // Arguments without a space pass through unquoted; a spaced argument is
@@ -45,11 +43,11 @@ namespace IB8SetupAutoExtract
                                 // Rebuilds a spaced -key=value switch as -key="value", the form of
                                 // -exePath: for -dir=C:\My Files this emits -dir="C:\My Files" so the
                                 // key and its value reach the installer as one argument.
-                                arguments += $"{splitter[0]}=\"{Regex.Replace(splitter[1], @"\\+$", "$0$0")}\" ";
+                                arguments += $"{splitter[0]}=\"{EscapeTrailingBackslashes(splitter[1])}\" ";
                             }
                             else
                             {
-                                arguments += $"\"{Regex.Replace(args[i], @"\\+$", "$0$0")}\" ";
+                                arguments += $"\"{EscapeTrailingBackslashes(args[i])}\" ";
                             }
                         }
                         else
@@ -77,6 +75,13 @@ namespace IB8SetupAutoExtract
                 // the copied archive.
                 Directory.Delete(tempPath, true);
             }
+        }
+
+        // Doubles the backslashes that end a value about to be closed by a quote, so they do not
+        // escape that quote.
+        private static string EscapeTrailingBackslashes(string value)
+        {
+            return Regex.Replace(value, @"\\+$", "$0$0");
         }
 
         private static string GetTemporaryDirectory()
