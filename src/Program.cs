@@ -25,8 +25,7 @@ namespace IB8SetupAutoExtract
                 fileStream.Close();
                 ZipFile.ExtractToDirectory(zipPath, tempPath);
 
-                var fileExists = File.Exists(installerPath);
-                if (fileExists)
+                if (File.Exists(installerPath))
                 {
                     // The launcher's own folder always goes first and quoted, because the installer
                     // runs from the temporary folder.
